@@ -12,6 +12,7 @@ public class ButtonControllers : MonoBehaviour {
 
     public GameObject FadeObject;
     public Text LevelNameText;
+    public static bool Iseverything;
 	void Start () {
 	
 	}

@@ -199,7 +199,7 @@ public class UIController : MonoBehaviour
         // screen to open.
         SplashController.isLs = false;
         Level_Load.SetActive(true);
-        HomeButtonControllers.Iseverything = false;
+        ButtonControllers.Iseverything = false;
         GameManager.MenuScreen = "LevelSelect";
         StartCoroutine("LoadScene", "1-Menu");
     }
@@ -220,7 +220,7 @@ public class UIController : MonoBehaviour
     {
         Time.timeScale = 1;
         bartrue = true;
-        HomeButtonControllers.Iseverything = true;
+        ButtonControllers.Iseverything = true;
         Level_Load.SetActive(true);
         GameManager.MenuScreen = "MainMenu";
         StartCoroutine("LoadScene", "1-Menu");

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SplashController : MonoBehaviour
+{
+    public static bool isLs;
+}
