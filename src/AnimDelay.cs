@@ -7,7 +7,7 @@ public class AnimDelay : MonoBehaviour
 
     void Start()
     {
-
+        StartCoroutine(StartAnim());
     }
 
     void Update()

@@ -14,7 +14,11 @@ public class ButtonControllers : MonoBehaviour {
     public Text LevelNameText;
     public static bool Iseverything;
 	void Start () {
-	
+        if (GameManager.MenuScreen == "LevelSelect")
+        {
+            MainMenuPanel.SetActive(false);
+            LevelSelectPanel.SetActive(true);
+        }
 	}
 	
 	void Update () {

@@ -30,7 +30,9 @@ public class JobTests
     [Fact]
     public void MenuPlayBackAndLevelLoader()
     {
-        string played = Play("load 1-Menu", "BtnPlay", "wait 1.5");
+        Assert.DoesNotContain("Title", Play("load 1-Menu", "wait 0.25"));
+        Assert.Contains("Title opens", Play("wait 0.25"));
+        string played = Play("BtnPlay", "wait 1.5");
         Assert.Contains("MenuItem2 closes", played);
         Assert.DoesNotContain("+LevelSelectPanel", played);
         Assert.Contains("+LevelSelectPanel", Play("wait 0.25"));
@@ -92,11 +94,13 @@ public class JobTests
     public void NextLevelSelectAndMainMenuOpenTheMenu()
     {
         ButtonControllers.Iseverything = true;
-        Assert.Contains("scene 1-Menu", Play("load Level2", "Btn_Pause", "Btn_Next"));
+        Assert.Contains("scene 1-Menu\n-MainMenuPanel\n+LevelSelectPanel", Play("load Level2", "Btn_Pause", "Btn_Next"));
         Assert.Equal(("LevelSelect", false, false, 1f), (GameManager.MenuScreen, ButtonControllers.Iseverything, SplashController.isLs, Time.timeScale));
-        Play("load Level2", "Btn_Pause", "Btn_LevelSelect");
+        string frozen = Play("load Level2", "Btn_Pause", "Btn_LevelSelect", "wait 1");
         Assert.Equal(0, Time.timeScale);
-        Play("load Level2", "Btn_MainMenu");
+        Assert.Contains("+LevelSelectPanel", frozen);
+        Assert.DoesNotContain("Title", frozen);
+        Assert.Contains("MainMenuPanel shown", Play("load Level2", "Btn_MainMenu", "show MainMenuPanel"));
         Assert.Equal(("MainMenu", true), (GameManager.MenuScreen, ButtonControllers.Iseverything));
     }
 
