@@ -187,7 +187,7 @@ public class UIController : MonoBehaviour
         Time.timeScale = 1;
         bartrue = true;
         Level_Load.SetActive(true);
-        StartCoroutine("LoadScene", SceneManager.GetActiveScene().name.ToString());
+        StartCoroutine("LoadScene", SceneManager.GetActiveScene().name);
     }
 
     //------------------------- Btn_Next -------------------------//
